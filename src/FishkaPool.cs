@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Assets.Script;
 
 
 public class FishkaPool{
