@@ -124,7 +124,7 @@ public class PauseGame : MonoBehaviour
         if (GuiOn && scene_number == 1)
         {
             GUI.skin = guiskiGameOver;
-            GUI.Box(new Rect(0, Screen.height / 10f, Screen.width, Screen.height - Screen.height / 8f), MainMenu.Titles_array[MainMenu.Current_Language, 12]);
+            GUI.Box(new Rect(0, Screen.height / 10f, Screen.width, Screen.height - Screen.height / 8f), MainMenu.Titles_array[MainMenu.Current_Language, 16]);
             GUI.Label(new Rect(0, Screen.height / 3f, Screen.width, Screen.height / 8), MainMenu.Titles_array[MainMenu.Current_Language, 17] + yourscore);
             if (GUI.Button(new Rect(Screen.width / 8, Screen.height / 3.5f + 1.5f * Screen.height / 8, Screen.width / 1.3f, Screen.height / 8), MainMenu.Titles_array[MainMenu.Current_Language,14]))
             {
