@@ -38,7 +38,7 @@ namespace UnityEngine
 
 		static void Load(string scene)
 		{
-			foreach (GameObject gameObject in objects)
+			foreach (GameObject gameObject in objects.ToList())
 				Kill(gameObject);
 			objects.Clear();
 			destroys.Clear();
