@@ -17,6 +17,7 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Start(args.Length > 0 ? int.Parse(args[0]) : 1);
+		Engine.Frame();
 		Console.WriteLine(Show());
 		string line;
 		while (!Engine.QuitCalled && (line = Console.ReadLine()) != null)
@@ -26,13 +27,15 @@ public static class Program
 		}
 	}
 
+	/// <summary>
+	/// Registers both scenes and builds "first"; its scripts start in the next frame.
+	/// </summary>
 	public static void Start(int mode)
 	{
 		gameMode = mode;
 		Engine.AddScene("first", BuildFirst);
 		Engine.AddScene("main", BuildMain);
 		Engine.Start("first");
-		Engine.Frame();
 	}
 
 	/// <summary>
