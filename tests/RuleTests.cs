@@ -1,0 +1,63 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+/// <summary>
+/// The rules that the jobs rest on, each on a known board loaded through the game's own save.
+/// </summary>
+public class RuleTests
+{
+	[Fact]
+	public void Mode0ClearsTheRowAndTheColumnScoringTheirCrossingOnce()
+	{
+		Load(0, 3, 2, 1, 0, 5, "1 1 . . .", "4 4 2 4 4");
+		Run("key down", "wait 0.2");
+		Assert.Equal(new[] { ". . . . .", "4 4 . 4 4" }, Bottom(2));
+		Assert.Equal("YOUR SCORE : 7", Text("Score"));
+	}
+
+	[Fact]
+	public void DigitsAboveAClearFallAndTheirNewPairsClearInAChain()
+	{
+		Load(1, 3, 2, 0, 0, 5, ". 1 . . .", ". 4 . . .", "1 2 . . .");
+		Run("wait 1.2");
+		Assert.Equal(new[] { ". . . . .", ". . . . .", ". 1 . . ." }, Bottom(3));
+		Assert.Equal("YOUR SCORE : 10", Text("Score"));
+	}
+
+	[Fact]
+	public void PassingAScoreThresholdRaisesTheLevelAndShortensTheDrop()
+	{
+		Load(1, 3, 2, 1, 18, 5, ". 2 . . .", ". 4 2 . .");
+		Run("key down");
+		Assert.Equal("L\nE\nV\nE\nL\n:\n2", Text("Level"));
+		Assert.Equal("L E V E L : 2", Text("Level banner"));
+		Assert.Equal(4.5f, Engine.objects.Select(o => o.GetComponent<Basement>()).First(b => b != null).ObjDropDelay);
+	}
+
+	[Fact]
+	public void SwipesUpAndShallowSwipesDownMoveSidewaysSteepOnesDropAndFilledCellsBlock()
+	{
+		string empty = ". . . . .";
+		Load(1, 5, 2, 3, 0, 5, ". 4 . . .", empty, empty, empty);
+		Run("key left");
+		Assert.Equal(". 4 5 . .", Bottom(4)[0]);
+		Run("swipe 200 200 300 600");
+		Assert.Equal(". 4 . 5 .", Bottom(4)[0]);
+		Run("swipe 400 500 100 400");
+		Assert.Equal(". 4 5 . .", Bottom(4)[0]);
+		Run("swipe 200 600 250 100");
+		Assert.Equal(". . 5 . .", Bottom(3)[0]);
+	}
+
+	[Fact]
+	public void AFullBoardBelowAFreeTopRowDoesNotEndTheGame()
+	{
+		string full = "1 1 1 1 1";
+		Load(1, 1, 2, 6, 0, 5, ". . . . .", full, full, full, full, full, full);
+		Run("key down", "wait 1");
+		Assert.False(Shows("Box", "GAME OVER"));
+		Assert.Single(Program.Board()[0].Split(' '), c => c != ".");
+	}
+}
