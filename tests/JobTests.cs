@@ -21,6 +21,7 @@ public class JobTests
 		Transform background = Engine.objects.First(o => o.name == "Background").transform;
 		Assert.Equal(10 * 800 / 480f, background.localScale.x, 3);
 
+		string language = Environment.GetEnvironmentVariable("LANG");
 		Environment.SetEnvironmentVariable("LANG", "ru_RU.UTF-8");
 		try
 		{
@@ -29,7 +30,7 @@ public class JobTests
 			Run("wait 0.02");
 			Assert.True(Shows("Button", "Новая игра") && Shows("Button", "Продолжить"));
 		}
-		finally { Environment.SetEnvironmentVariable("LANG", "C"); }
+		finally { Environment.SetEnvironmentVariable("LANG", language); }
 	}
 
 	[Fact]
@@ -143,11 +144,11 @@ public class JobTests
 		{
 			Assert.True(tries < 30);
 			Saved(1, 1, 4, 6, 7, 7, "1 1 1 1 .", "1 1 1 1 .", full, full, full, full, full, full);
-			Run("click Settings", "slide 7", "click Back", "click Load game", "wait 0.4", "key down", "wait 1");
+			Run("click Settings", "slide 7", "type Ender", "click Back", "click Load game", "wait 0.4", "key down", "wait 1");
 		}
 		Assert.True(Shows("Box", "GAME OVER") && Shows("Label", "Your score: 7") && Shows("Button", "Main menu"));
 		Assert.Equal(7, PlayerPrefs.GetFloat("UserHighScore7"));
-		Assert.True(new ScoreKeeper().TryGetBest("7", Basement.UsrName, out float best) && best == 7);
+		Assert.True(new ScoreKeeper().TryGetBest("7", "Ender     ", out float best) && best == 7);
 		Run("click Restart", "wait 0.2");
 		Assert.False(Shows("Box", "GAME OVER"));
 		Assert.Equal("YOUR SCORE : 0", Text("Score"));
@@ -173,7 +174,7 @@ public class JobTests
 	[Fact]
 	public void SaveInThePauseMenuThenLoadGameRestoresTheGame()
 	{
-		Load(1, 6, 3, 4, 25, 5, "2 . . . .", "7 8 . 1 .");
+		Load(1, 6, 3, 4, 25, 7, "2 . . . .", "7 8 . 1 .");
 		Run("tap 420 740");
 		string[] board = Program.Board();
 		Run("click Save", "wait 1");
@@ -182,5 +183,6 @@ public class JobTests
 		Assert.Equal(board, Program.Board());
 		Assert.Equal("YOUR SCORE : 25", Text("Score"));
 		Assert.Equal("L\nE\nV\nE\nL\n:\n2", Text("Level"));
+		Assert.Equal("R\nA\nT\nI\nO\n:\n7", Text("Ratio"));
 	}
 }
