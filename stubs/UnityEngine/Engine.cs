@@ -40,7 +40,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject gameObject in objects.ToList())
 				Kill(gameObject);
-			objects.Clear();
 			destroys.Clear();
 			scenes[scene]();
 		}
@@ -60,11 +59,11 @@ namespace UnityEngine
 					behaviour.started = true;
 					Invoke(behaviour, "Start");
 				}
-			foreach (MonoBehaviour behaviour in Live())
+			foreach (MonoBehaviour behaviour in Live().Where(b => b.started))
 				Invoke(behaviour, "Update");
 			foreach (MonoBehaviour behaviour in Live())
 				foreach (Coroutine running in behaviour.routines.ToList())
-					if (running.resumeFrame <= frame && running.resumeAt <= clock + 1e-4f && behaviour.gameObject.active && !behaviour.destroyed)
+					if (running.resumeFrame <= frame && running.resumeAt <= clock + 1e-4f)
 						behaviour.Step(running);
 			GUI.drawn.Clear();
 			foreach (MonoBehaviour behaviour in Live())
