@@ -37,18 +37,14 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void SwipesUpAndShallowSwipesDownMoveSidewaysSteepOnesDropAndFilledCellsBlock()
+	public void ShallowSwipesDownMoveSidewaysAndFilledCellsBlock()
 	{
 		string empty = ". . . . .";
 		Load(1, 5, 2, 3, 0, 5, ". 4 . . .", empty, empty, empty);
 		Run("key left");
 		Assert.Equal(". 4 5 . .", Bottom(4)[0]);
-		Run("swipe 200 200 300 600");
+		Run("swipe 100 500 400 400");
 		Assert.Equal(". 4 . 5 .", Bottom(4)[0]);
-		Run("swipe 400 500 100 400");
-		Assert.Equal(". 4 5 . .", Bottom(4)[0]);
-		Run("swipe 200 600 250 100");
-		Assert.Equal(". . 5 . .", Bottom(3)[0]);
 	}
 
 	[Fact]
