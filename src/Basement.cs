@@ -119,6 +119,8 @@ public static bool loadgame;
 			}
 		}
 		curcubeToMove=TransLst[cur_index_hor, cur_index_ver];
+		// As after a spawn, the falling cube gets its TransLst entry only when it lands.
+		TransLst[cur_index_hor, cur_index_ver]=null;
 		curcubeToMove.gameObject.SendMessage("ContinueLife",LoadSaveGame.active_digit_value);
 		// Play resumes with the saved cube already falling, and CanGenerate stays false until it
 		// lands.

@@ -37,6 +37,29 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void ALoadedDigitThatFellOutlivesAClearOfTheRowItWasLoadedIn()
+	{
+		// Mode 0, ratio 3: the loaded 2 falls from the top row and lands. The next digit, in a
+		// random column and of a random value, clears the top row when it lands beside the 2's
+		// old cell with a 3, 6 or 9 (score under 10).
+		string full = "2 2 2 2 2";
+		for (int tries = 0; ; tries++)
+		{
+			Assert.True(tries < 40);
+			Load(0, 2, 2, 7, 0, 3, ". . . . .", "2 2 . 2 2", full, full, full, full, full, full);
+			Run("key down", "wait 2.2");
+			if (Program.Board()[0].Split(' ')[2] != ".")
+				continue;
+			Run("wait 1");
+			int score = int.Parse(Text("Score").Split(' ').Last());
+			if (score > 0 && score < 10)
+				break;
+		}
+		Run("wait 0.4");
+		Assert.Equal(new[] { ". . . . .", full }, Program.Board().Take(2));
+	}
+
+	[Fact]
 	public void ShallowSwipesDownMoveSidewaysAndFilledCellsBlock()
 	{
 		string empty = ". . . . .";
