@@ -63,8 +63,8 @@ float GestStrength;
 public static bool loadgame;
 
 	/// <summary>
-	/// Hands the array references to LoadSaveGame. A falling cube must exist, since its value is
-	/// read here.
+	/// Hands the array references to LoadSaveGame. With no cube falling, active_digit_value 0 tells
+	/// LoadGame that none is to be revived.
 	/// </summary>
 	void SaveGame ()
 	{
@@ -78,7 +78,7 @@ public static bool loadgame;
 		LoadSaveGame.horiz_ratio=horiz_ratio;
 		LoadSaveGame.vert_ratio=vert_ratio;
 		LoadSaveGame.YourScore=YourScore;
-		LoadSaveGame.active_digit_value=curcubeToMove.GetComponent<CubeProp1>().cube_value;
+		LoadSaveGame.active_digit_value=CanDrop?curcubeToMove.GetComponent<CubeProp1>().cube_value:0;
 		LoadSaveGame.ObjDropDelay=ObjDropDelay;
 		LoadSaveGame.ObjGenerationDelay=ObjGenerationDelay;
 		LoadSaveGame.Save();
@@ -113,11 +113,14 @@ public static bool loadgame;
 					TransLst[i,j]=FishkaPool.getChildSilent(PointLst[i,j]);
 					// The falling cube has no entry in ValueLst until it lands, so it is revived
 					// below from active_digit_value instead.
-					if(i!=cur_index_hor||j!=cur_index_ver)
+					if(i!=cur_index_hor||j!=cur_index_ver||LoadSaveGame.active_digit_value==0)
 						{TransLst[i,j].gameObject.SendMessage("ContinueLife",LoadSaveGame.ValueLst[i,j]);}
 				}
 			}
 		}
+		// Saved with no cube falling, play resumes by spawning the next one.
+		if(LoadSaveGame.active_digit_value==0)
+			{CanGenerate=true; return;}
 		curcubeToMove=TransLst[cur_index_hor, cur_index_ver];
 		// As after a spawn, the falling cube gets its TransLst entry only when it lands.
 		TransLst[cur_index_hor, cur_index_ver]=null;
@@ -187,7 +190,7 @@ public static bool loadgame;
 		LevelTxt.text=MainMenu.Titles_array[MainMenu.Current_Language,10]+(CurLevelIndex+2).ToString();
 		
 		YourScoreControl(0);
-		// After a load the restored cube is already falling, so generation waits for it to land.
+		// After a load with a cube falling, generation waits for it to land.
 		if(!loadgame)
 		{CanGenerate = true;}
 		

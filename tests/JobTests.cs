@@ -184,5 +184,10 @@ public class JobTests
 		Assert.Equal("YOUR SCORE : 25", Text("Score"));
 		Assert.Equal("L\nE\nV\nE\nL\n:\n2", Text("Level"));
 		Assert.Equal("R\nA\nT\nI\nO\n:\n7", Text("Ratio"));
+		// Saved in the second after a clear, before the next digit spawns.
+		Load(1, 3, 1, 1, 0, 5, ". 2 . . .");
+		Run("key down", "tap 420 740", "click Save", "wait 1", "click Load game", "wait 1.6");
+		Assert.Equal("YOUR SCORE : 5", Text("Score"));
+		Assert.Single(Program.Board()[0].Split(' '), c => c != ".");
 	}
 }
