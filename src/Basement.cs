@@ -264,6 +264,11 @@ public static bool loadgame;
 						CanGenerate = false;
 						CanDrop = true;
 					}
+				} else {
+					// No top-row cell is free, so no digit can spawn and the game ends.
+					CanGenerate = false;
+					SaveHighScore ();
+					GameOverObject.SendMessageUpwards ("GameOver", (int)YourScore);
 				}
 			}
 	

@@ -137,15 +137,14 @@ public class JobTests
 	[Fact]
 	public void GameOverShowsTheScoreKeepsTheBestAndRestarts()
 	{
-		// The spawn column is random: the game ends when it hits a filled top cell, as it does here
-		// in four of five tries.
 		string full = "1 1 1 1 1";
-		for (int tries = 0; !Shows("Box", "GAME OVER"); tries++)
-		{
-			Assert.True(tries < 30);
-			Saved(1, 1, 4, 6, 7, 7, "1 1 1 1 .", "1 1 1 1 .", full, full, full, full, full, full);
-			Run("click Settings", "slide 7", "type Ender", "click Back", "click Load game", "wait 0.4", "key down", "wait 1");
-		}
+		Load(1, 1, 4, 7, 0, 7, "1 1 1 1 .", full, full, full, full, full, full, full);
+		Run("wait 1.2");
+		Assert.True(Shows("Box", "GAME OVER"));
+		// The spawn column is random: the game ends when it hits a filled top cell, or after the
+		// digit that fills the last free one lands.
+		Saved(1, 1, 4, 6, 7, 7, "1 1 1 1 .", "1 1 1 1 .", full, full, full, full, full, full);
+		Run("click Settings", "slide 7", "type Ender", "click Back", "click Load game", "wait 0.4", "key down", "wait 2.2");
 		Assert.True(Shows("Box", "GAME OVER") && Shows("Label", "Your score: 7") && Shows("Button", "Main menu"));
 		Assert.Equal(7, PlayerPrefs.GetFloat("UserHighScore7"));
 		Assert.True(new ScoreKeeper().TryGetBest("7", "Ender     ", out float best) && best == 7);
