@@ -34,6 +34,7 @@ public bool CanDrop;
 public bool Paused;
 float curDelay;
 float curDropDelay;
+float firstDropDelay;
 public Transform lineprefab;
 public Transform GameOverObject;
 
@@ -162,8 +163,9 @@ public static bool loadgame;
 		 leftPoint.z = 0;
 		 curDelay = 0;
 		// -1 means no score threshold has been passed yet. The shown level is CurLevelIndex+2, so
-		// play starts at level 1.
+		// play starts at level 1, at the first level's speed.
 		CurLevelIndex=-1;
+		ObjDropDelay=firstDropDelay;
 
 		for(int i=0;i<horiz_ratio;i++)
 		{
@@ -219,6 +221,7 @@ public static bool loadgame;
 		FishkaPool.hor_count=horiz_ratio;
 		FishkaPool.vert_count=vert_ratio;
 		FishkaPool.Start(cubePropPrefab);
+		firstDropDelay=ObjDropDelay;
 		StartGame ();
 	}// end start
 	

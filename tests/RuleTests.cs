@@ -27,13 +27,16 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void PassingAScoreThresholdRaisesTheLevelAndShortensTheDrop()
+	public void PassingAScoreThresholdRaisesTheLevelAndShortensTheDropUntilARestart()
 	{
 		Load(1, 3, 2, 1, 18, 5, ". 2 . . .", ". 4 2 . .");
 		Run("key down");
 		Assert.Equal("L\nE\nV\nE\nL\n:\n2", Text("Level"));
 		Assert.Equal("L E V E L : 2", Text("Level banner"));
 		Assert.Equal(4.5f, Engine.objects.Select(o => o.GetComponent<Basement>()).First(b => b != null).ObjDropDelay);
+		Run("tap 420 740", "click Restart");
+		Assert.Equal("L\nE\nV\nE\nL\n:\n1", Text("Level"));
+		Assert.Equal(5, Engine.objects.Select(o => o.GetComponent<Basement>()).First(b => b != null).ObjDropDelay);
 	}
 
 	[Fact]
