@@ -33,8 +33,6 @@ public class MainMenu : MonoBehaviour {
 	void Start () {
 		//Titles settings. Language def/change
 		FillTitles(Application.systemLanguage);
-		//DELETING SAVED USERNAME!!
-		PlayerPrefs.DeleteKey("username");
 		// Pads the default name with spaces to exactly 10 characters so leaderboard columns line
 		// up. For example, a 7-character name gets 3 trailing spaces.
 		if (UserNameString.Length < 10)
@@ -42,8 +40,7 @@ public class MainMenu : MonoBehaviour {
 			UserNameString = UserNameString + "          ".Substring(0, 10 - UserNameString.Length);
 		}
 		Basement.UsrName = UserNameString;
-		// After the DeleteKey above, this lookup returns the empty default, so the padded default
-		// name stays in use.
+		// A name saved in Settings replaces the padded default.
 		if (PlayerPrefs.GetString("username") != string.Empty)
 		{
 			UserNameString = PlayerPrefs.GetString("username");

@@ -44,7 +44,9 @@ public class JobTests
 		Run("click Back");
 		Assert.Equal(3, PlayerPrefs.GetInt("Ratio"));
 		Assert.Equal("VeryLongUs", PlayerPrefs.GetString("username"));
-		Run("click Settings", "type", "click Back");
+		Run("click Play", "wait 0.4", "tap 420 740", "click Main menu", "wait 1", "click Settings");
+		Assert.True(Shows("TextField", "VeryLongUs"));
+		Run("type", "click Back");
 		Assert.Equal("Unknown   ", Basement.UsrName);
 		Assert.True(Shows("Button", "Play"));
 	}
@@ -64,7 +66,7 @@ public class JobTests
 	{
 		Saved(1, 3, 1, 1, 0, 5, ". 2 . . .");
 		Run("click Settings", "type Leader", "click Back", "click Load game", "wait 0.4", "key down", "tap 420 740", "click Main menu", "wait 1");
-		Run("click Settings", "type Leader", "click Back", "click Leaderboard");
+		Run("click Leaderboard");
 		string board = Engine.Drawn.Single(d => d.kind == "Box").text;
 		Assert.StartsWith("TOP 10 USERS\nRatio: 5\n\nUser name    Scores\n", board);
 		Assert.Contains("\nLeader        5\n", board);
