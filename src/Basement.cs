@@ -678,7 +678,9 @@ public static bool loadgame;
 		void SaveHighScore()
 	{
 		
-		if(UserHighScore<YourScore)
+		// Compared with the stored local best, which PutScoreResult keeps equal to the user's online
+		// best once that has arrived.
+		if(PlayerPrefs.GetFloat("UserHighScore"+((int)Division).ToString())<YourScore)
 		{
 		PlayerPrefs.SetFloat("UserHighScore"+((int)Division).ToString(), YourScore);
 		}

@@ -161,7 +161,8 @@ public class JobTests
 	[Fact]
 	public void ThePauseButtonStopsTheGameUntilReturnAndLeadsToTheMainMenu()
 	{
-		Load(1, 5, 2, 7, 0, 5);
+		Load(1, 5, 2, 7, 3, 5);
+		PlayerPrefs.SetFloat("UserHighScore5", 9);
 		Run("tap 420 740");
 		Assert.True(Shows("Box", "M E N U") && Shows("Button", "Restart") && Shows("Button", "Save"));
 		Run("wait 2");
@@ -170,6 +171,7 @@ public class JobTests
 		Assert.Equal(". . 5 . .", Program.Board()[1]);
 		Run("tap 420 740", "click Main menu", "wait 1");
 		Assert.True(Shows("Button", "Play"));
+		Assert.Equal(9, PlayerPrefs.GetFloat("UserHighScore5"));
 	}
 
 	[Fact]
