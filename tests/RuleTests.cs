@@ -33,10 +33,11 @@ public class RuleTests
 		Run("key down");
 		Assert.Equal("L\nE\nV\nE\nL\n:\n2", Text("Level"));
 		Assert.Equal("L E V E L : 2", Text("Level banner"));
-		Assert.Equal(4.5f, Engine.objects.Select(o => o.GetComponent<Basement>()).First(b => b != null).ObjDropDelay);
+		Basement game = Engine.objects.Select(o => o.GetComponent<Basement>()).First(b => b != null);
+		Assert.Equal(4.5f, game.ObjDropDelay);
 		Run("tap 420 740", "click Restart");
 		Assert.Equal("L\nE\nV\nE\nL\n:\n1", Text("Level"));
-		Assert.Equal(5, Engine.objects.Select(o => o.GetComponent<Basement>()).First(b => b != null).ObjDropDelay);
+		Assert.Equal(5, game.ObjDropDelay);
 	}
 
 	[Fact]
