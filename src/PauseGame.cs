@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using System.Collections;
 
 
@@ -15,16 +14,14 @@ public class PauseGame : MonoBehaviour
     //for pause system
     private bool paused = false;
     private bool GuiOn = false;
-    private int scene_number = 0;
+    private int screen_number = 0;
     private int yourscore = 0;
 
     void Update()
     {
-        int touchCount = 0;
-        touchCount = Input.touchCount;
+        int touchCount = Input.touchCount;
         for (int i = 0; i < touchCount; i++)
         {
-            Touch singleTouch = Input.GetTouch(i);
             Touch touch = Input.GetTouch(i);
             
                 // Reacts only to touches that begin on this object's GUITexture, so holding a
@@ -51,7 +48,7 @@ public class PauseGame : MonoBehaviour
             // working because OnGUI does not depend on timeScale.
             Time.timeScale = 0;
             AudioListener.pause = true;
-            scene_number = 0;
+            screen_number = 0;
             GuiOn = true;
             yield return new WaitForSeconds(2.0f);
 
@@ -79,7 +76,7 @@ public class PauseGame : MonoBehaviour
         Time.timeScale = 0;
         AudioListener.pause = true;
         yourscore = score;
-        scene_number = 1;
+        screen_number = 1;
         GuiOn = true;
         yield return new WaitForSeconds(2.0f);
 
@@ -88,7 +85,7 @@ public class PauseGame : MonoBehaviour
 
     void OnGUI()
     {
-        if (GuiOn && scene_number == 0) //Pause
+        if (GuiOn && screen_number == 0) //Pause
         {
 
             GUI.skin = guiski;
@@ -121,7 +118,7 @@ public class PauseGame : MonoBehaviour
 
         }
 
-        if (GuiOn && scene_number == 1)
+        if (GuiOn && screen_number == 1)
         {
             GUI.skin = guiskiGameOver;
             GUI.Box(new Rect(0, Screen.height / 10f, Screen.width, Screen.height - Screen.height / 8f), MainMenu.Titles_array[MainMenu.Current_Language, 16]);
