@@ -80,14 +80,10 @@ public class LoadSaveGame
         CurLevelIndex = PlayerPrefs.GetInt("CurLevelIndex");
         active_digit_value = PlayerPrefs.GetFloat("active_digit_value");
 
-        int total_plates = horiz_ratio * vert_ratio;
-        bool[] BusyLst_copy = new bool[total_plates];
-        float[] ValueLst_copy = new float[total_plates];
-
-        // These calls replace the arrays allocated just above. The loop below assumes the stored
-        // arrays hold at least horiz_ratio*vert_ratio items, or indexing throws.
-        BusyLst_copy = PlayerPrefsX.GetBoolArray("busy");
-        ValueLst_copy = PlayerPrefsX.GetFloatArray("values");
+        // The loop below assumes the stored arrays hold at least horiz_ratio*vert_ratio items, or
+        // indexing throws.
+        bool[] BusyLst_copy = PlayerPrefsX.GetBoolArray("busy");
+        float[] ValueLst_copy = PlayerPrefsX.GetFloatArray("values");
 
         int index = 0;
         for (int i = 0; i < horiz_ratio; i++)
