@@ -292,34 +292,32 @@ public static bool loadgame;
 				}
 				
 				
-				int i =0;
 				// -2 means no swipe ended this frame, because WhatDirection returns only -1, 0 or
 				// 1.
-				int j =-2;
-				i=Input.touchCount;
+				int swipe =-2;
 			
-				for( int z=0;z<i;z++){
-				Touch c=Input.GetTouch(z);
-				if(c.phase==TouchPhase.Began){
+				for( int z=0;z<Input.touchCount;z++){
+				Touch touch=Input.GetTouch(z);
+				if(touch.phase==TouchPhase.Began){
 						// firsttappos persists across frames, so a swipe may span several frames.
-						firsttappos=c.position;
+						firsttappos=touch.position;
 				}
-				if(c.phase==TouchPhase.Ended){
-						lasttappos=c.position;
+				if(touch.phase==TouchPhase.Ended){
+						lasttappos=touch.position;
 						
-						j=WhatDirection(firsttappos,lasttappos);
+						swipe=WhatDirection(firsttappos,lasttappos);
 				}
 				}
-				if (j==-1&&cur_index_hor > 0) {
-					dirhor = j;
+				if (swipe==-1&&cur_index_hor > 0) {
+					dirhor = swipe;
 				
 					
 				}
-				if (j==1&&cur_index_hor < horiz_ratio - 1) {
-					dirhor = j;
+				if (swipe==1&&cur_index_hor < horiz_ratio - 1) {
+					dirhor = swipe;
 					
 				}
-				if (j==0&& cur_index_ver > 0) {
+				if (swipe==0&& cur_index_ver > 0) {
 					curDropDelay = ObjDropDelay / horiz_ratio;
 				}
 				// When dirhor is 0, this tests the cube's own busy cell, so nothing moves.
@@ -447,8 +445,6 @@ public static bool loadgame;
 		{
 		bool AnyClear=false;
 		float[] Neighbours=new float[4];
-		for(int i=0;i<4;i++)
-			{Neighbours[i]=0;}
 		//L
 		if(cur_hor!=0)
 			{
