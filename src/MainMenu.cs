@@ -46,13 +46,7 @@ public class MainMenu : MonoBehaviour {
 			UserNameString = PlayerPrefs.GetString("username");
 			Basement.UsrName = UserNameString;
 		}
-		// Reassigned immediately below, so only the branch on the stored Ratio decides the final
-		// value.
-		Basement.Division = PlayerPrefs.GetInt("Ratio");
-		hSliderValue = (int)Basement.Division;
-		//DELETING RATIO!!
 		Basement.Division = 5;
-		hSliderValue = 5;
 		// A stored Ratio of 0 means nothing was saved yet, so 5 is written as the default and
 		// picked up on the next start.
 		if (PlayerPrefs.GetInt("Ratio") != 0)
@@ -270,7 +264,7 @@ public class MainMenu : MonoBehaviour {
 				// The thumb size of 1 with a range of 3 to 10 means the cast value stays between 3
 				// and 9. It is applied to Basement.Division at once but saved only when Back is
 				// pressed.
-				hSliderValue = (int)GUI.HorizontalScrollbar(new Rect(Screen.width / 8, Screen.height / 4f, Screen.width / 1.3f, Screen.height / 14), (float)hSliderValue, 1.0f, 3.0f, 10.0f);
+				hSliderValue = (int)GUI.HorizontalScrollbar(new Rect(Screen.width / 8, Screen.height / 4f, Screen.width / 1.3f, Screen.height / 14), hSliderValue, 1.0f, 3.0f, 10.0f);
 				Basement.Division = hSliderValue;
 
 				GUI.Label(new Rect(Screen.width / 8, Screen.height / 3f, Screen.width / 1.3f, Screen.height / 10), Titles_array[Current_Language, 20]);
@@ -354,9 +348,8 @@ public class MainMenu : MonoBehaviour {
 				leaderboardlabl = string.Empty;
 				if (respond.callbacktype == 2)
 				{
-					string scorestr = "UserHighScore";
 					usrhighscore = (int)(float.Parse(respond.results_out[1, 0]));
-					PlayerPrefs.SetFloat(scorestr + ((int)Basement.Division).ToString(), usrhighscore);
+					PlayerPrefs.SetFloat("UserHighScore" + ((int)Basement.Division).ToString(), usrhighscore);
 				}
 				if (respond.callbacktype == 4)
 				{
@@ -368,10 +361,10 @@ public class MainMenu : MonoBehaviour {
 						{
 							// Names are cut or padded to 10 characters so the score column lines
 							// up. The padding assumes the names are no longer than 10 characters.
-							if (respond.results_out[0, i].ToString().Length > 10) { leaderboardlabl += respond.results_out[0, i].ToString().Substring(0, 10) + "    " + respond.results_out[1, i] + "\n"; }
+							if (respond.results_out[0, i].Length > 10) { leaderboardlabl += respond.results_out[0, i].Substring(0, 10) + "    " + respond.results_out[1, i] + "\n"; }
 							else
 							{
-								leaderboardlabl += respond.results_out[0, i].ToString() + "          ".Substring(0, 10 - respond.results_out[0, i].ToString().Length) + "    " + respond.results_out[1, i] + "\n"; 
+								leaderboardlabl += respond.results_out[0, i] + "          ".Substring(0, 10 - respond.results_out[0, i].Length) + "    " + respond.results_out[1, i] + "\n"; 
 							}
 						}
 						else { break; }
@@ -379,7 +372,7 @@ public class MainMenu : MonoBehaviour {
 				}
 				// Wraps whatever table was built with a header and the user's best score. If only
 				// a type 2 response has arrived, the table part is empty.
-				leaderboardlabl = Titles_array[Current_Language, 24] + "\n" + Titles_array[Current_Language, 27] + ((int)Basement.Division).ToString() + "\n\n" + leaderboardlabl + string.Empty + Titles_array[Current_Language, 25] + "\n" + usrhighscore.ToString();
+				leaderboardlabl = Titles_array[Current_Language, 24] + "\n" + Titles_array[Current_Language, 27] + ((int)Basement.Division).ToString() + "\n\n" + leaderboardlabl + Titles_array[Current_Language, 25] + "\n" + usrhighscore.ToString();
 		
 			}
 		}
