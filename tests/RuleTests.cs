@@ -4,7 +4,7 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// The rules that the jobs rest on, each on a known board loaded through the game's own save.
+/// The rules that the features rest on, each on a known board loaded through the game's own save.
 /// </summary>
 public class RuleTests
 {

@@ -7,9 +7,9 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// One test for each job of the game, run from the example's scenes and commands.
+/// One test for each feature of the game, run from the example's scenes and commands.
 /// </summary>
-public class JobTests
+public class FeatureTests
 {
 	[Fact]
 	public void MainMenuSpeaksTheSystemLanguageAndOffersLoadGameOnlyAfterASave()
